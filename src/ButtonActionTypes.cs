@@ -1,0 +1,7 @@
+/// <summary>
+/// What a dive button does while pressed.
+/// </summary>
+public enum ButtonActionTypes {
+	Tuck,
+	Pike
+}
