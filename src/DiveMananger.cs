@@ -254,7 +254,9 @@ public class DiveMananger : MonoBehaviour
 		if (diveIndex == 25)
 		{
 			platformRenderer.enabled = false;
-			planeClone = (Transform)Instantiate(airplane);
+			// Placing the diver runs twice for each new diver; one airplane is enough.
+			if (planeClone == null)
+				planeClone = (Transform)Instantiate(airplane);
 		}
 
 		else
@@ -707,7 +709,7 @@ public class DiveMananger : MonoBehaviour
 			{
 
 				GameEnd();
-
+				return;
 			}
 			else if (diveIndex == 0 && player.attempt >= dives[diveIndex].attempts)
 			{

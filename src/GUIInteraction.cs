@@ -328,6 +328,7 @@ public class GUIInteraction : MonoBehaviour
 
 	public void StartClicked()
 	{
+		chosenDiverPrefab = diverMale;
 		spawnedDiver = (Transform)Instantiate(diverMale, Vector3.zero, Quaternion.identity);
 		Messenger.Broadcast<Transform>("SpawnedDiver", spawnedDiver);
 		instantiatedDiver = InstantiatedDiver.Boy;
@@ -454,6 +455,7 @@ public class GUIInteraction : MonoBehaviour
 
 	public void StartFemaleClicked()
 	{
+		chosenDiverPrefab = diverFemale;
 		spawnedDiver = (Transform)Instantiate(diverFemale, Vector3.zero, Quaternion.identity);
 		Messenger.Broadcast<Transform>("SpawnedDiver", spawnedDiver);
 		instantiatedDiver = InstantiatedDiver.Girl;
@@ -723,6 +725,10 @@ public class GUIInteraction : MonoBehaviour
 
 	public void ShowDiverCloseUp(DiverClose diverPrefab)
 	{
+		diverClose = (DiverClose)Instantiate(diverPrefab);
+		cameraOrbit.isEnabled = false;
+		Bird.I.gameObject.SetActive(false);
+		panelChooseCharacter.SetActive(false);
 	}
 
 	public void BackFromDiverCloseUp()

@@ -16,6 +16,13 @@ public class GameManager : MonoBehaviour {
 		// start-up fails.
 		waterParticles = GameObject.Find("SplashParticles").GetComponent<ParticleSystem>();
 		waterPlane = GameObject.Find("Water Plane").transform;
+
+		Messenger.AddListener("GameStarted", OnGameStart);
+	}
+
+	void OnGameStart ()
+	{
+		gameStarted = true;
 	}
 	
 	void OnDestroy ()
