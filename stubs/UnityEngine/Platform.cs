@@ -32,7 +32,6 @@ namespace UnityEngine
         /// <summary>The host presses a key for the next frame and releases it in the one after.</summary>
         public static void Press(KeyCode key) { held.Add(key); down.Add(key); }
 
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 
@@ -73,7 +72,6 @@ namespace UnityEngine
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue; }
         public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
-        public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
         public static void SetString(string key, string value) { Values[key] = value; }
         public static void DeleteAll() { Values.Clear(); Save(); }
 
@@ -182,7 +180,6 @@ namespace UnityEngine
     {
         public string text = string.Empty;
         public string error;
-        public bool isDone = true;
 
         public WWW(string url, WWWForm form)
         {
