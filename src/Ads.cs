@@ -78,6 +78,8 @@ public class Ads : MonoBehaviour {
         AdRequest request = new AdRequest.Builder()
             .Build();
 
+        if (interstitial != null)
+            interstitial.Destroy();
         interstitial = new InterstitialAd("YOUR_INTERSTITIAL_AD_UNIT_ID");
         interstitial.LoadAd(request);
 

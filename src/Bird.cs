@@ -57,9 +57,9 @@ public class Bird : MonoBehaviour {
             }
 
             if (flapping)
-                GetComponent<Animation>().CrossFade("Glide");
-            else
                 GetComponent<Animation>().CrossFade("Flap");
+            else
+                GetComponent<Animation>().CrossFade("Glide");
         }
 
 	}

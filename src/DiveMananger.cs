@@ -578,9 +578,9 @@ public class DiveMananger : MonoBehaviour
 
 
 			// A whole number of rotations lands feet first, and a half rotation left over lands
-			// head first. The float is checked by its text ending in ".5", so 2.5 is head first
-			// and 3 is feet first.
-			string rs = string.Empty + performance.targetRotations;
+			// head first. The float is checked by its invariant text ending in ".5", so 2.5 is head
+			// first and 3 is feet first.
+			string rs = performance.targetRotations.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
 			if ((rs).EndsWith(".5"))
 			{

@@ -24,6 +24,14 @@ public class DivePower : MonoBehaviour
 		targetPosition = target.position;
 	}
 
+	void OnDestroy()
+	{
+
+		Messenger.RemoveListener("PowerSet", OnPowerSet);
+		Messenger.RemoveListener("DiveCompleted", OnDiveComplete);
+
+	}
+
 	void OnDiveComplete()
 	{
 

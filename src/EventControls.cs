@@ -35,6 +35,8 @@ public class EventControls : MonoBehaviour {
 		Messenger.RemoveListener( "DiveCompleted", OnDiveComplete );
 		Messenger.RemoveListener( "TuckStarting", OnTuck );
 		Messenger.RemoveListener( "TuckEnding", OnTuckEnd );
+		Messenger.RemoveListener( "TwistStarting", OnTwist );
+		Messenger.RemoveListener( "TwistEnding", OnTwistEnd );
 		Messenger.RemoveListener( "PikeStarting", OnPike );
 		Messenger.RemoveListener( "PikeEnding", OnPikeEnd );
 		Messenger.RemoveListener( "FeetFirstStarting", OnFeetFirst );

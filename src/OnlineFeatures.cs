@@ -21,56 +21,56 @@ public class OnlineFeatures : MonoBehaviour {
 		Achievement ach = new Achievement();
 		ach.name = "cliffDiving_Supporter";
 		ach.id = "Supporter";
-		// The achievements map is static and shared, and Dictionary.Add throws ArgumentException
-		// if a key repeats.
-		achievements.Add("grp.supporter",ach);
+		// The achievements map is static and shared, so each key is set, not added: a second
+		// start replaces the entries.
+		achievements["grp.supporter"] = ach;
 
 		Achievement ach2 = new Achievement();
 		ach2.name = "cliffDiving_Expert";
 		ach2.id = "Expert";
-		achievements.Add("grp.expert",ach2);
+		achievements["grp.expert"] = ach2;
 
 		Achievement ach3 = new Achievement();
 		ach3.name = "cliffDiving_PerfectEntry";
 		// From here on only name is set, and id stays empty.
 		ach3.id = System.String.Empty;
-		achievements.Add("grp.perfectentry",ach3);
+		achievements["grp.perfectentry"] = ach3;
 
 		Achievement ach4 = new Achievement();
 		ach4.name = "cliffDiving_SuperDive";
 		ach4.id = System.String.Empty;
-		achievements.Add("grp.superdive",ach4);
+		achievements["grp.superdive"] = ach4;
 
 		Achievement ach5 = new Achievement();
 		ach5.name = "cliffDiving_AirplaneJump";
 		ach5.id = System.String.Empty;
-		achievements.Add("grp.airplanejump",ach5);
+		achievements["grp.airplanejump"] = ach5;
 
 		Achievement ach6 = new Achievement();
 		ach6.name = "cliffDiving_HitRocks";
 		ach6.id = System.String.Empty;
-		achievements.Add("grp.hitrocks",ach6);
+		achievements["grp.hitrocks"] = ach6;
 
 		Achievement ach7 = new Achievement();
 		ach7.name = "cliffDiving_Mixed";
 		ach7.id = System.String.Empty;
-		achievements.Add("grp.mixed",ach7);
+		achievements["grp.mixed"] = ach7;
 
 		Achievement ach8 = new Achievement();
 		ach8.name = "cliffDiving_Crazy";
 		ach8.id = System.String.Empty;
-		achievements.Add("grp.crazy",ach8);
+		achievements["grp.crazy"] = ach8;
 
 		Achievement ach9 = new Achievement();
 		ach9.name = "cliffDiving_Last";
 		ach9.id = System.String.Empty;
 		// This key has no "grp." prefix, unlike the others.
-		achievements.Add("last",ach9);
+		achievements["last"] = ach9;
 
 		Achievement ach10 = new Achievement();
 		ach10.name = "cliffDiving_Complete";
 		ach10.id = System.String.Empty;
-		achievements.Add("grp.conquered",ach10);
+		achievements["grp.conquered"] = ach10;
 
 		// getconfiguration.php is appended to this base.
 		domain = "https://www.divegame-config.example/";
@@ -98,21 +98,21 @@ public class OnlineFeatures : MonoBehaviour {
 				// Values are split on '-' as well, so a negative value cannot be sent.
 				string[] myConfiguration = c.Split('-');
 				if(myConfiguration[0] == "I"){
-					// float.Parse uses the device's current culture.
-					Ads.I.chartboostRatio = float.Parse( myConfiguration[1]);
+					// The server sends dot decimals, whatever the device's culture.
+					Ads.I.chartboostRatio = float.Parse( myConfiguration[1], System.Globalization.CultureInfo.InvariantCulture);
 				}
 				if(myConfiguration[0] == "D"){
-					Ads.I.timeBetweenInterstitials = float.Parse( myConfiguration[1]);
+					Ads.I.timeBetweenInterstitials = float.Parse( myConfiguration[1], System.Globalization.CultureInfo.InvariantCulture);
 				}
 				// F sets the flag only when its value is exactly 1; any other value leaves the
 				// flag as it is.
-				if(myConfiguration[0] == "F" && float.Parse(myConfiguration[1]) == 1){
+				if(myConfiguration[0] == "F" && float.Parse(myConfiguration[1], System.Globalization.CultureInfo.InvariantCulture) == 1){
 					Ads.I.shownFirstInterstitial = true;
 				}
 			}
 		}
 		catch(JsonReaderException jex){
-			Debug.Log (jex.Data.ToString());
+			Debug.Log (jex.Message);
 		}
 		
 	}

@@ -39,7 +39,7 @@ public class RagdollDiver : MonoBehaviour {
 			timeElapsed += Time.fixedDeltaTime;
 			if(timeElapsed > resetTime){
 				Messenger.Broadcast<Diver.DiveScore>( "DiveScored", new Diver.DiveScore(1,90,false,1) );
-				// timedOut prevents a second timeout score.
+				// timedOut prevents a second score, from the timeout or from the water.
 				timedOut = true;
 			}
 		}
@@ -50,7 +50,8 @@ public class RagdollDiver : MonoBehaviour {
 			splash.transform.position = new Vector3( transform.position.x, waterPlane.position.y + 1, transform.position.z);
 
 			splash.Play();
-			Messenger.Broadcast<Diver.DiveScore>( "DiveScored", new Diver.DiveScore(1,90,false,1) );
+			if(!timedOut)
+				Messenger.Broadcast<Diver.DiveScore>( "DiveScored", new Diver.DiveScore(1,90,false,1) );
 			// Removes the component at once, not the GameObject, so the water branch fires only
 			// once.
 			DestroyImmediate(this);

@@ -20,8 +20,8 @@ public class ScreenShotter : MonoBehaviour {
 		if(Input.GetKeyUp(KeyCode.X)){
 			taken = true;
 			delayElapsed = 0;
-			// The file name uses seconds since level load, so repeated shots get different names.
-			Application.CaptureScreenshot("c:\\cd\\screenshot" + Time.timeSinceLevelLoad + ".png",quality);
+			// The file name uses unscaled seconds, so repeated shots get different names, paused too.
+			Application.CaptureScreenshot("c:\\cd\\screenshot" + Time.unscaledTime + ".png",quality);
 		}
 
 		// Z pauses by setting timeScale to 0 and C restores it; Update still runs while paused.

@@ -61,6 +61,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request) { AdRequest.Answer("interstitial", () => loaded = true, e => { }); }
         public bool IsLoaded() { return loaded; }
+        public void Destroy() { loaded = false; }
 
         public void Show()
         {

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -45,10 +44,8 @@ public abstract class GameTest : IDisposable
     protected static DiveMananger Dm { get { return DiveMananger.I; } }
     protected static GUIInteraction Gui { get { return GUIInteraction.I; } }
 
-    /// <summary>The achievements map is static, so a second launch in one process needs it cleared.</summary>
     protected static string Launch()
     {
-        ((IDictionary)Field(typeof(OnlineFeatures), "achievements").GetValue(null)).Clear();
         Host.Start();
         return Host.Screen();
     }

@@ -78,6 +78,7 @@ public class JobTests : GameTest
     {
         Launch();
         Run("GUI.StartClicked");
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
         var seen = new System.Collections.Generic.HashSet<float>();
         for (int i = 0; i < 200; i++)
         {
@@ -320,6 +321,9 @@ public class JobTests : GameTest
         Assert.Equal(1, animator.GetFloat("DiveOver"));
         Assert.Equal(home.x, power.position.x);
         Assert.Equal(scored[0].entryAngle * 10 + 100, GameManager.I.waterParticles.emissionRate, 1);
+        UnityEngine.Object.DestroyImmediate(power.gameObject);
+        var listeners = (System.Collections.Generic.Dictionary<string, Delegate>)Field(typeof(Messenger), "listeners").GetValue(null);
+        Assert.DoesNotContain(listeners["DiveCompleted"].GetInvocationList(), d => d.Target is DivePower);
     }
 
     [Fact]

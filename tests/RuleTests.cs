@@ -182,10 +182,11 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void Configuration_SetsOnlyTheKeysSent_AndFOnlyWhenOne()
+    public void Configuration_SetsOnlyTheKeysSent_AndFOnlyWhenOne_InAnyCulture()
     {
-        Serve("I-2,F-0");
-        Assert.Equal(2, Ads.I.chartboostRatio);
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Serve("I-2.5,F-0");
+        Assert.Equal(2.5f, Ads.I.chartboostRatio);
         Assert.Equal(30, Ads.I.timeBetweenInterstitials);
         Assert.False(Ads.I.shownFirstInterstitial);
     }
@@ -322,5 +323,21 @@ public class RuleTests : GameTest
         Assert.Equal(Diver.DiverState.DiveOver, Diver.I.state);
         Assert.Equal("Fail", Label("diveResult"));
         Assert.True(Shown("panelDiveResults"));
+    }
+
+    [Fact]
+    public void Ragdoll_SettledAndThenInTheWater_IsScoredOnce()
+    {
+        Launch();
+        var scored = Listen<Diver.DiveScore>("DiveScored");
+        Run("GUI.ChangeToSettings", "toggle checkboxExpertMode", "GUI.ResumeClicked", "GUI.StartClicked", "JumpButton.OnPress true", "JumpButton.OnPress false", "wait 0.2");
+        Rigidbody body = Diver.I.ragdoll.GetComponent<Rigidbody>();
+        body.isKinematic = true;
+        body.velocity = Vector3.zero;
+        Run("wait 3.2");
+        Assert.Single(scored);
+        body.transform.position = new Vector3(0, -1, 0);
+        Assert.Contains("Sound: Splash", Run("wait 0.1"));
+        Assert.Single(scored);
     }
 }

@@ -18,9 +18,10 @@ namespace UnityEngine
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } internal set { frameDelta = value; } }
         public static float fixedDeltaTime = Engine.FrameTime;
         public static float timeScale = 1;
-        public static float timeSinceLevelLoad;
+        /// <summary>Game time since the start, whatever timeScale is.</summary>
+        public static float unscaledTime;
 
-        internal static void Reset() { frameDelta = 0; timeScale = 1; timeSinceLevelLoad = 0; }
+        internal static void Reset() { frameDelta = 0; timeScale = 1; unscaledTime = 0; }
     }
 
     public enum KeyCode { None, C, X, Z }
