@@ -19,7 +19,7 @@ public class DiveMananger : MonoBehaviour
 	public MeshRenderer platformRenderer;
 
 	// Variables
-	float lastAccuracy;
+	float lastOverallPercent;
 	float lastEntryAngle;
 
 	// GUI
@@ -54,7 +54,7 @@ public class DiveMananger : MonoBehaviour
 	public CameraTransistion cameraTransition;
 
 	int diveIndex;
-	private Transform t;
+	private Transform transitionTarget;
 
 	public Transform airplane;
 	private Transform planeClone;
@@ -131,7 +131,7 @@ public class DiveMananger : MonoBehaviour
 		Messenger.AddListener<Transform>("SpawnedDiver", OnDiverSpawned);
 		Messenger.AddListener("DespawnedDiver", OnDiverDespawned);
 
-		t = new GameObject().transform;
+		transitionTarget = new GameObject().transform;
 
 	}
 
@@ -174,7 +174,7 @@ public class DiveMananger : MonoBehaviour
 		cameraTransition.moving = false;
 		diveIndex = 0;
 
-		t.position = cameraLocation.position + dives[0].cameraPositionOffset;
+		transitionTarget.position = cameraLocation.position + dives[0].cameraPositionOffset;
 		diveCamera.position = cameraLocation.position;
 		diveCamera.rotation = cameraLocation.rotation;
 		cameraTransition.transform.position = diveCamera.position;
@@ -282,10 +282,10 @@ public class DiveMananger : MonoBehaviour
 		}
 		else
 		{
-			t.position = cameraLocation.position + dives[diveIndex].cameraPositionOffset;
-			t.rotation = cameraLocation.rotation;
+			transitionTarget.position = cameraLocation.position + dives[diveIndex].cameraPositionOffset;
+			transitionTarget.rotation = cameraLocation.rotation;
 
-			cameraTransition.target = t;
+			cameraTransition.target = transitionTarget;
 			cameraTransition.moving = true;
 		}
 
@@ -306,33 +306,33 @@ public class DiveMananger : MonoBehaviour
 
 		lastEntryAngle = entryAngle;
 
-		float entryPercent = 0;
+		float accuracyPercent = 0;
 		// Accuracy is read as an error: 0 is perfect, so 1 minus it gives the percent. Accuracy
 		// 0.05 gives 0.95, an A.
-		entryPercent = 1 - diveScorer.diveAccuracy;
+		accuracyPercent = 1 - diveScorer.diveAccuracy;
 
-		if (entryPercent < 0)
-			entryPercent = 0;
+		if (accuracyPercent < 0)
+			accuracyPercent = 0;
 
 		// Any accuracy above 0.4 zeroes the accuracy share, even though 1 - 0.4 would still be
 		// 60%.
 		if (accuracy > 0.4f)
-			entryPercent = 0;
+			accuracyPercent = 0;
 
 		string accuracyGrade = "F";
 
-		if (entryPercent >= 0.98f)
+		if (accuracyPercent >= 0.98f)
 			accuracyGrade = "S";
-		else if (entryPercent >= 0.90f)
+		else if (accuracyPercent >= 0.90f)
 			accuracyGrade = "A";
-		else if (entryPercent >= 0.80f)
+		else if (accuracyPercent >= 0.80f)
 			accuracyGrade = "B";
-		else if (entryPercent >= 0.70f)
+		else if (accuracyPercent >= 0.70f)
 			accuracyGrade = "C";
-		else if (entryPercent >= 0.60f)
+		else if (accuracyPercent >= 0.60f)
 			accuracyGrade = "D";
 
-		diveAccuracyPercent.text = ((int)(entryPercent * 100)) + "%";
+		diveAccuracyPercent.text = ((int)(accuracyPercent * 100)) + "%";
 		diveAccuracyGrade.text = "(" + accuracyGrade + ")";
 
 		string entryGrade = "F";
@@ -354,7 +354,7 @@ public class DiveMananger : MonoBehaviour
 
 		// The overall mark is the mean of accuracy and entry. For example 0.95 and 0.9 give 0.925,
 		// an A and a pass.
-		float overallPercent = (entryPercent + entryAnglePercent) / 2;
+		float overallPercent = (accuracyPercent + entryAnglePercent) / 2;
 
 		string overallGrade = "F";
 
@@ -493,7 +493,7 @@ public class DiveMananger : MonoBehaviour
 
 		// ResultsClicked reads this to decide between advancing and using up an attempt. It must
 		// use the same 0.5 pass mark as the grading above.
-		lastAccuracy = overallPercent;
+		lastOverallPercent = overallPercent;
 
 	}
 
@@ -673,7 +673,7 @@ public class DiveMananger : MonoBehaviour
 			PlayerPrefs.Save();
 		}
 
-		if (lastAccuracy >= 0.5f)
+		if (lastOverallPercent >= 0.5f)
 		{
 
 			// Passing the last dive ends the game instead of advancing. The return skips

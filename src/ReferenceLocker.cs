@@ -16,7 +16,7 @@ public class ReferenceLocker : MonoBehaviour {
 		Messenger.AddListener<DiveMananger.Performance>( "DiveReady", OnDiveReady );
 	}
 
-	void OnAdvancedModeSet (bool stub){
+	void OnAdvancedModeSet (bool advanced){
 	}
 
 	void OnDiveReady (DiveMananger.Performance p) {
