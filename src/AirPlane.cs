@@ -20,7 +20,7 @@ public class AirPlane : MonoBehaviour {
             Vector3 pos = transform.position;
             // The extra term is tiny: at 60 fps it adds about 0.00000028 per frame, so the speed
             // is about one unit per second along z.
-            pos.z += (1 + 1f * 0.001f * Time.deltaTime) * Time.deltaTime;
+            pos.z += (1 + 0.001f * Time.deltaTime) * Time.deltaTime;
             transform.position = pos;
         }
 	}

@@ -306,10 +306,9 @@ public class DiveMananger : MonoBehaviour
 
 		lastEntryAngle = entryAngle;
 
-		float accuracyPercent = 0;
 		// Accuracy is read as an error: 0 is perfect, so 1 minus it gives the percent. Accuracy
 		// 0.05 gives 0.95, an A.
-		accuracyPercent = 1 - diveScorer.diveAccuracy;
+		float accuracyPercent = 1 - diveScorer.diveAccuracy;
 
 		if (accuracyPercent < 0)
 			accuracyPercent = 0;
@@ -582,7 +581,7 @@ public class DiveMananger : MonoBehaviour
 			// first and 3 is feet first.
 			string rs = performance.targetRotations.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
-			if ((rs).EndsWith(".5"))
+			if (rs.EndsWith(".5"))
 			{
 				headOrFeetFirst.text = Localization.Get("UI_HEAD_FIRST");
 			}

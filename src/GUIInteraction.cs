@@ -180,12 +180,12 @@ public class GUIInteraction : MonoBehaviour
 		// Without a saved value, SoundPlayer.soundOn keeps its current value.
 		if (PlayerPrefs.HasKey("Sound"))
 		{
-			SoundPlayer.soundOn = PlayerPrefs.GetInt("Sound") == 1 ? true : false;
+			SoundPlayer.soundOn = PlayerPrefs.GetInt("Sound") == 1;
 		}
 
 		if (PlayerPrefs.HasKey("Expert"))
 		{
-			advancedMode = PlayerPrefs.GetInt("Expert") == 1 ? true : false;
+			advancedMode = PlayerPrefs.GetInt("Expert") == 1;
 		}
 
 		// The checkbox is synced before SetAdvancedMode, which writes the preference back and

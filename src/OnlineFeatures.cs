@@ -90,7 +90,7 @@ public class OnlineFeatures : MonoBehaviour {
 		try{
 			// Expects a JSON object whose "data" value is a comma list of KEY-VALUE pairs, e.g.
 			// "I-0.5,D-60,F-1".
-			Dictionary<string,string> ids = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string,string>>(www.text);
+			Dictionary<string,string> ids = JsonConvert.DeserializeObject<Dictionary<string,string>>(www.text);
 			// Only JsonReaderException is caught; a missing "data" key, a pair without '-' or a
 			// bad number escapes the coroutine.
 			string[] configurations = ids["data"].Split(',');

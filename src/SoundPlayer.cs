@@ -85,9 +85,8 @@ public class SoundPlayer : MonoBehaviour {
 	}
 
 	public static void PlayHitSound( float magnitude ){
-		int hitIndex = 0;
 		// Picks 8 or 9; magnitude does not affect the choice.
-		hitIndex = UnityEngine.Random.Range(8,10);//Hits Sounds
+		int hitIndex = UnityEngine.Random.Range(8,10);//Hits Sounds
 		Play(hitIndex);
 	}
 
