@@ -4,7 +4,7 @@ using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test for each job in JOBS.md, through the scene as the host joins it.</summary>
+/// <summary>One test for each job the game offers, through the scene as the host joins it.</summary>
 public class JobTests : GameTest
 {
     [Fact]
